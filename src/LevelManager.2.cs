@@ -3,23 +3,9 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public class LevelManager : MonoBehaviour
+public partial class LevelManager : MonoBehaviour
 {
     public int currentLevel;
-    public List<myLevel> myLevelList;
-
-    public static LevelManager instance { get; set; }
-
-
-
-    /// <summary>
-    /// Each Awake overwrites instance, so the last loaded LevelManager wins.
-    /// </summary>
-    private void Awake() {
-        instance = this;
-       
-    }
-
 
     // Start is called before the first frame update
     void Start()

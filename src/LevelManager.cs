@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class LevelManager : MonoBehaviour {
+public partial class LevelManager : MonoBehaviour {
 
 	public static LevelManager instance{get;set;}
 
@@ -10,6 +10,9 @@ public class LevelManager : MonoBehaviour {
 	/// </summary>
 	public myLevel[] myLevelList;
 
+	/// <summary>
+	/// Each Awake overwrites instance, so the last loaded LevelManager wins.
+	/// </summary>
 	void Awake()
 	{
 		instance = this;

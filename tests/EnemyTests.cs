@@ -1,0 +1,128 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests : Play
+{
+    [Fact]
+    public void DevilTurnsAtStops()
+    {
+        Run("load Main");
+        float x = At("Devil").x;
+        Run("step 10");
+        Assert.True(At("Devil").x < x);
+
+        Run("enter Devil StopLeft");
+        Assert.True(Obj("Devil").transform.localScale.x < 0);
+        x = At("Devil").x;
+        Run("step 10");
+        Assert.True(At("Devil").x > x);
+
+        Run("enter Devil StopRight");
+        Assert.True(Obj("Devil").transform.localScale.x > 0);
+    }
+
+    [Fact]
+    public void DevilDiesBreaksAndReleasesItsSouls()
+    {
+        Run("load Main", "enter SoundEffect Devil");
+        Assert.True(Get<SoundEffect>("SoundEffect").Monster.enabled);
+        Run("tap Devil", "step 2");
+        Assert.True(Obj("DevilAim").activeSelf);
+        float x = At("Devil").x;
+        Run("step 5");
+        Assert.Equal(x, At("Devil").x);
+
+        Run("play Player fight");
+        Assert.True(In("Devil", "die"));
+        Assert.False(Obj("DevilAim").activeSelf);
+
+        string said = Run("play Player circle");
+        Assert.Contains("sound: demonExplore", said);
+        Assert.False(Get<SoundEffect>("SoundEffect").Monster.enabled);
+        Assert.False(Obj("DevilBody").activeSelf);
+        Assert.True(Obj("DevilPieces").activeSelf);
+        Assert.True(Obj("DevilBlood").activeSelf);
+
+        Run("play Player landing", "step 20");
+        Assert.False(Obj("DevilSouls").activeSelf);
+        Run("step 10");
+        Assert.True(Obj("DevilSouls").activeSelf);
+        Assert.NotEqual(0, Get<Rigidbody2D>("DevilSoul1").velocity.x);
+
+        Run("step 200");
+        Assert.NotNull(Obj("Devil"));
+        Run("step 30");
+        Assert.Null(Obj("Devil"));
+    }
+
+    [Fact]
+    public void DevilOutOfRangeIsNotMarked()
+    {
+        Run("load Main");
+        Obj("Player").transform.position = new Vector3(-20, 0, 0);
+        Run("tap Devil", "step 2", "play Player fight");
+        Assert.False(Obj("DevilAim").activeSelf);
+        Assert.False(In("Devil", "die"));
+    }
+
+    [Fact]
+    public void BatPatrolsToAndFro()
+    {
+        Run("load Main");
+        var visited = new List<string>();
+        for (int frame = 0; frame < 600 && visited.Count < 6; frame++)
+        {
+            Run("step 1");
+            foreach (string point in new[] { "BatPoint1", "BatPoint2", "BatPoint3" })
+                if (Vector3.Distance(At("Bat"), At(point)) < 0.5f && (visited.Count == 0 || visited[visited.Count - 1] != point))
+                    visited.Add(point);
+        }
+        Assert.Equal(new[] { "BatPoint1", "BatPoint2", "BatPoint3", "BatPoint2", "BatPoint1", "BatPoint2" }, visited);
+    }
+
+    [Fact]
+    public void BatDiesBreaksAndReleasesItsSouls()
+    {
+        Run("load Main", "enter SoundEffect Bat");
+        Assert.True(Get<SoundEffect>("SoundEffect").Bat.enabled);
+        Run("tap Bat", "step 2");
+        Assert.True(Obj("BatAim").activeSelf);
+
+        Run("play Player fight");
+        Assert.True(In("Bat", "die"));
+        string said = Run("play Player circle");
+        Assert.Contains("sound: demonExplore", said);
+        Assert.False(Get<SoundEffect>("SoundEffect").Bat.enabled);
+        Assert.False(Obj("BatBody").activeSelf);
+        Assert.True(Obj("BatPieces").activeSelf);
+        Assert.True(Obj("BatBlood").activeSelf);
+
+        Run("play Player landing", "step 30");
+        Assert.True(Obj("BatSouls").activeSelf);
+        Run("step 250");
+        Assert.Null(Obj("Bat"));
+    }
+
+    [Fact]
+    public void SoulIsDrawnToThePlayerAndCollectedOnTouch()
+    {
+        Run("load Main");
+        Vector3 soul = At("Soul");
+        Run("step 5");
+        Assert.Equal(soul, At("Soul"));
+
+        Obj("Player").transform.position = new Vector3(1, 0, 0);
+        Run("step 1");
+        Assert.True(Vector3.Distance(At("Soul"), At("Player")) < Vector3.Distance(soul, At("Player")));
+
+        Run("enter Soul Devil");
+        Assert.NotNull(Obj("Soul"));
+        string said = Run("enter Soul Player");
+        Assert.Equal(1, GameManager.instance.score);
+        Assert.Equal("1", Get<UnityEngine.UI.Text>("Souls").text);
+        Assert.Contains("sound: newRecord", said);
+        Assert.True(In("CoinFlash", "flash"));
+        Assert.Null(Obj("Soul"));
+    }
+}
