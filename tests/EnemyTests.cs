@@ -22,38 +22,41 @@ public class EnemyTests : Play
         Assert.True(Obj("Devil").transform.localScale.x > 0);
     }
 
-    [Fact]
-    public void DevilDiesBreaksAndReleasesItsSouls()
+    [Theory]
+    [InlineData("Devil", "Monster")]
+    [InlineData("Bat", "Bat")]
+    public void DiesBreaksAndReleasesItsSoulsWhenDashedAt(string enemy, string loopName)
     {
-        Run("load Main", "enter SoundEffect Devil");
-        Assert.True(Get<SoundEffect>("SoundEffect").Monster.enabled);
-        Run("tap Devil", "step 2");
-        Assert.True(Obj("DevilAim").activeSelf);
-        float x = At("Devil").x;
+        Run("load Main", "enter SoundEffect " + enemy);
+        AudioSource loop = (AudioSource)typeof(SoundEffect).GetField(loopName).GetValue(Get<SoundEffect>("SoundEffect"));
+        Assert.True(loop.enabled);
+        Run("tap " + enemy, "step 2");
+        Assert.True(Obj(enemy + "Aim").activeSelf);
+        Vector3 at = At(enemy);
         Run("step 5");
-        Assert.Equal(x, At("Devil").x);
+        Assert.Equal(at, At(enemy));
 
         Run("play Player fight");
-        Assert.True(In("Devil", "die"));
-        Assert.False(Obj("DevilAim").activeSelf);
+        Assert.True(In(enemy, "die"));
+        Assert.False(Obj(enemy + "Aim").activeSelf);
 
         string said = Run("play Player circle");
         Assert.Contains("sound: demonExplore", said);
-        Assert.False(Get<SoundEffect>("SoundEffect").Monster.enabled);
-        Assert.False(Obj("DevilBody").activeSelf);
-        Assert.True(Obj("DevilPieces").activeSelf);
-        Assert.True(Obj("DevilBlood").activeSelf);
+        Assert.False(loop.enabled);
+        Assert.False(Obj(enemy + "Body").activeSelf);
+        Assert.True(Obj(enemy + "Pieces").activeSelf);
+        Assert.True(Obj(enemy + "Blood").activeSelf);
 
         Run("play Player landing", "step 20");
-        Assert.False(Obj("DevilSouls").activeSelf);
+        Assert.False(Obj(enemy + "Souls").activeSelf);
         Run("step 10");
-        Assert.True(Obj("DevilSouls").activeSelf);
-        Assert.NotEqual(0, Get<Rigidbody2D>("DevilSoul1").velocity.x);
+        Assert.True(Obj(enemy + "Souls").activeSelf);
+        Assert.NotEqual(0, Get<Rigidbody2D>(enemy + "Soul1").velocity.x);
 
         Run("step 200");
-        Assert.NotNull(Obj("Devil"));
+        Assert.NotNull(Obj(enemy));
         Run("step 30");
-        Assert.Null(Obj("Devil"));
+        Assert.Null(Obj(enemy));
     }
 
     [Fact]
@@ -79,29 +82,6 @@ public class EnemyTests : Play
                     visited.Add(point);
         }
         Assert.Equal(new[] { "BatPoint1", "BatPoint2", "BatPoint3", "BatPoint2", "BatPoint1", "BatPoint2" }, visited);
-    }
-
-    [Fact]
-    public void BatDiesBreaksAndReleasesItsSouls()
-    {
-        Run("load Main", "enter SoundEffect Bat");
-        Assert.True(Get<SoundEffect>("SoundEffect").Bat.enabled);
-        Run("tap Bat", "step 2");
-        Assert.True(Obj("BatAim").activeSelf);
-
-        Run("play Player fight");
-        Assert.True(In("Bat", "die"));
-        string said = Run("play Player circle");
-        Assert.Contains("sound: demonExplore", said);
-        Assert.False(Get<SoundEffect>("SoundEffect").Bat.enabled);
-        Assert.False(Obj("BatBody").activeSelf);
-        Assert.True(Obj("BatPieces").activeSelf);
-        Assert.True(Obj("BatBlood").activeSelf);
-
-        Run("play Player landing", "step 30");
-        Assert.True(Obj("BatSouls").activeSelf);
-        Run("step 250");
-        Assert.Null(Obj("Bat"));
     }
 
     [Fact]
