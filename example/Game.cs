@@ -221,7 +221,7 @@ public class Game
                 ? Find(arg).GetComponent<Text>()
                 : Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
             try { m.Invoke(script, args); }
-            catch (TargetInvocationException e) { Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
+            catch (TargetInvocationException e) { Engine.Log(e.InnerException); }
             return;
         }
         throw new ArgumentException("no method " + method + " on " + go.name);

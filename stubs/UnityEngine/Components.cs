@@ -118,14 +118,16 @@ namespace UnityEngine
         /// <summary>An impulse changes the velocity by force / mass; a force acts over one fixed step.</summary>
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            float scale = (mode == ForceMode2D.Impulse ? 1 : fixedStep) / mass;
+            float scale = PerMass(mode);
             velocity = new Vector2(velocity.x + force.x * scale, velocity.y + force.y * scale);
         }
 
         public void AddTorque(float torque, ForceMode2D mode)
         {
-            angularVelocity += torque * (mode == ForceMode2D.Impulse ? 1 : fixedStep) / mass;
+            angularVelocity += torque * PerMass(mode);
         }
+
+        float PerMass(ForceMode2D mode) => (mode == ForceMode2D.Impulse ? 1 : fixedStep) / mass;
     }
 
     /// <summary>A box of the given size around its object's position.</summary>
@@ -162,7 +164,7 @@ namespace UnityEngine
         internal static bool Ignored(int layer1, int layer2) => ignored.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask) =>
-            Engine.objects.Where(o => o.InScene && o.activeInHierarchy && (layerMask & 1 << o.layer) != 0)
+            Engine.objects.Where(o => o.Live && (layerMask & 1 << o.layer) != 0)
                 .Select(o => o.GetComponent<Collider2D>())
                 .Where(c => c != null && c.Meets(point, radius)).ToArray();
     }

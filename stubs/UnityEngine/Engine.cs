@@ -107,9 +107,9 @@ namespace UnityEngine
             {
                 var (callback, state) = posted.Dequeue();
                 try { callback(state); }
-                catch (Exception e) { Console.WriteLine(e.GetType().Name + ": " + e.Message); }
+                catch (Exception e) { Log(e); }
             }
-            List<MonoBehaviour> scripts = objects.Where(o => o.InScene && o.activeInHierarchy)
+            List<MonoBehaviour> scripts = objects.Where(o => o.Live)
                 .SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour s in scripts) if (Runs(s)) s.StartOnce();
             if (Time.timeScale > 0) foreach (MonoBehaviour s in scripts) if (Runs(s)) s.Call("FixedUpdate");
@@ -124,7 +124,10 @@ namespace UnityEngine
             up.Clear();
         }
 
-        static bool Runs(MonoBehaviour s) => s.enabled && s.gameObject.InScene && s.gameObject.activeInHierarchy;
+        static bool Runs(MonoBehaviour s) => s.enabled && s.gameObject.Live;
+
+        /// <summary>Prints what a script threw, as the engine's console logs it, and goes on.</summary>
+        public static void Log(Exception e) => Console.WriteLine(e.GetType().Name + ": " + e.Message);
 
         static void Kill(GameObject go)
         {

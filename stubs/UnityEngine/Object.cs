@@ -64,6 +64,8 @@ namespace UnityEngine
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         internal bool InScene => !destroyed && !transform.root.gameObject.asset;
+        /// <summary>Active in the loaded scene: what the engine updates, finds and sends messages to.</summary>
+        internal bool Live => InScene && activeInHierarchy;
 
         public void SetActive(bool value)
         {
@@ -74,7 +76,7 @@ namespace UnityEngine
         /// <summary>Awakes the scripts of an active object of the scene, and of its children, that have not woken.</summary>
         internal void Wake()
         {
-            if (!activeInHierarchy || !InScene) return;
+            if (!Live) return;
             foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList()) script.Wake();
             foreach (Transform child in transform.children.ToList()) child.gameObject.Wake();
         }
@@ -86,12 +88,12 @@ namespace UnityEngine
         {
             T component = new T { gameObject = this };
             components.Add(component);
-            if (component is MonoBehaviour script && activeInHierarchy && InScene) script.Wake();
+            if (component is MonoBehaviour script && Live) script.Wake();
             return component;
         }
 
-        public static GameObject Find(string name) => Engine.objects.Find(o => o.InScene && o.activeInHierarchy && o.name == name);
-        public static GameObject FindWithTag(string tag) => Engine.objects.Find(o => o.InScene && o.activeInHierarchy && o.tag == tag);
+        public static GameObject Find(string name) => Engine.objects.Find(o => o.Live && o.name == name);
+        public static GameObject FindWithTag(string tag) => Engine.objects.Find(o => o.Live && o.tag == tag);
     }
 
     public class Component : Object
@@ -135,7 +137,7 @@ namespace UnityEngine
             MethodInfo m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m == null) return;
             try { m.Invoke(this, args); }
-            catch (TargetInvocationException e) { Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
+            catch (TargetInvocationException e) { Engine.Log(e.InnerException); }
         }
     }
 
