@@ -93,6 +93,8 @@ public class An_Leaderboard : MonoBehaviour, App42CallBack
                 "----------------------------------------" +newline+
                 "Information is Stored in cache,"+newline+
                 "Will send to App42 when network is available.";
+            saveButton = false;
+            Input_Status.text = success;
 
         }
         else
@@ -152,6 +154,9 @@ public class An_Leaderboard : MonoBehaviour, App42CallBack
 
     public void OnException(Exception e)
     {
+        saveButton = false;
+        leaderBoardButton = false;
+        Input_Status.text = e.Message;
         print("Exception !! Sorry");
     }
 }

@@ -117,7 +117,7 @@ public class BatControl : MonoBehaviour
         if (PlayerControl.instance.myAni.GetCurrentAnimatorStateInfo(0).IsName("circle"))
         {
             // Shattering waits until the player is in circle and this bat's die animation is
-            // playing. The object is destroyed 5 seconds later.
+            // playing, and happens once. The object is destroyed 5 seconds later.
             if (myAni.GetCurrentAnimatorStateInfo(0).IsName("die"))
             {              
                 SoundEffect.instance.Bat.enabled = false;
@@ -125,6 +125,7 @@ public class BatControl : MonoBehaviour
                 BreakBody();
                 particleBlood.SetActive(true);
                 Destroy(this.gameObject, 5f);
+                readyToDie = false;
             }
         }
     }

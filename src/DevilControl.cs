@@ -37,7 +37,7 @@ public class DevilControl : MonoBehaviour
 	private bool enableFromBreakBodyToShowTheSoul;
 	/// <summary>
 	/// Set when the demon is clicked. While true, the demon stops moving and reacts to the player's
-	/// animation state.
+	/// animation state. Cleared when it bursts, so it bursts once.
 	/// </summary>
 	private bool readyToDie;
 
@@ -114,6 +114,7 @@ public class DevilControl : MonoBehaviour
 					// The object is removed after 5 seconds, which leaves time for the pieces,
 					// blood and souls to play out.
 					Destroy(gameObject, 5);
+					readyToDie = false;
 				}
 			}
 		}

@@ -107,6 +107,7 @@ public class Submit_Leaderboard : MonoBehaviour, App42CallBack
                 "----------------------------------------" + newline +
                 "Information is Stored in cache," + newline +
                 "Will send to App42 when network is available.";
+            submitEnable = true;
 
         }
         else

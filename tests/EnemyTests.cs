@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -40,8 +41,8 @@ public class EnemyTests : Play
         Assert.True(In(enemy, "die"));
         Assert.False(Obj(enemy + "Aim").activeSelf);
 
-        string said = Run("play Player circle");
-        Assert.Contains("sound: demonExplore", said);
+        string said = Run("play Player circle", "step 1");
+        Assert.Single(Regex.Matches(said, "sound: demonExplore"));
         Assert.False(loop.enabled);
         Assert.False(Obj(enemy + "Body").activeSelf);
         Assert.True(Obj(enemy + "Pieces").activeSelf);
