@@ -95,7 +95,7 @@ public class GameManager : MonoBehaviour {
 			// lengDelta 2 and width 4 give a centre at 14 and a next edge at 16.
 			float x = lastSpawnPos + lengDelta + vatcanleng[vatcanIndex] / 2;
 			Vector3 pos = new Vector3(x, 0, 0);
-			GameObject Prefab_Clone = Instantiate(vatcanPrefab[vatcanIndex], pos, Quaternion.identity) as GameObject;
+			GameObject Prefab_Clone = Instantiate(vatcanPrefab[vatcanIndex], pos, Quaternion.identity);
 			Prefab_Clone.transform.parent = transform;
 
 			lastSpawnPos = x + vatcanleng[vatcanIndex] / 2;
