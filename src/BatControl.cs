@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class BatControl : MonoBehaviour
 {
-    #region " SPRixte "
+    #region " Sprite "
 
     public Animator myAni;
 
@@ -144,13 +144,13 @@ public class BatControl : MonoBehaviour
 
         for (int i = 0; i < breakObj.Length; i++)
         {
-            float random = Random.Range(breakForceMin, breakForceMax);
+            float breakForce = Random.Range(breakForceMin, breakForceMax);
            // Low gravity lets the fragments drift before they fall.
            breakObj[i].GetComponent<Rigidbody2D>().gravityScale = 0.2f;
             // A random direction inside the unit square, normalized. A zero vector stays zero, so
             // that piece gets torque only.
-            Vector3 randomTemp = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0);
-            breakObj[i].GetComponent<Rigidbody2D>().AddForce(Vector3.Normalize(randomTemp) * random, ForceMode2D.Force);
+            Vector3 dir = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0);
+            breakObj[i].GetComponent<Rigidbody2D>().AddForce(Vector3.Normalize(dir) * breakForce, ForceMode2D.Force);
             breakObj[i].GetComponent<Rigidbody2D>().AddTorque(Random.Range(breakTorqueMin, breakTorqueMax), ForceMode2D.Force);    
         }
     }
@@ -193,8 +193,8 @@ public class BatControl : MonoBehaviour
         soulParent.SetActive(true);
         for(int i=0; i<souls.Length; i++)
         {
-            Vector3 randomTemp = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0);
-            souls[i].GetComponent<Rigidbody2D>().AddForce(Vector3.Normalize(randomTemp) * soulForce, ForceMode2D.Force);
+            Vector3 dir = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0);
+            souls[i].GetComponent<Rigidbody2D>().AddForce(Vector3.Normalize(dir) * soulForce, ForceMode2D.Force);
         }
     }
 
