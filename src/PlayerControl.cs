@@ -352,9 +352,9 @@ public class PlayerControl : MonoBehaviour {
 
 		if (myAni.GetCurrentAnimatorStateInfo(0).IsName("fight")){
 			myRigid.gravityScale = 0;
-			Vector3 Force = myRigid.velocity;
-			Force.y = 0;
-			myRigid.velocity = Force;
+			Vector3 velocity = myRigid.velocity;
+			velocity.y = 0;
+			myRigid.velocity = velocity;
 		}
 
 		// The flag limits the upward bounce to once per dash.
